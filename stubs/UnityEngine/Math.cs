@@ -83,7 +83,7 @@ namespace UnityEngine
 			w = q.W;
 		}
 
-		public static Quaternion identity
+		internal static Quaternion identity
 		{
 			get { return new Quaternion(Numerics.Quaternion.Identity); }
 		}

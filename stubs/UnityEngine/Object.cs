@@ -52,7 +52,7 @@ namespace UnityEngine
 	{
 		private readonly List<Component> components = new List<Component>();
 
-		public bool activeSelf { get; private set; }
+		internal bool activeSelf { get; private set; }
 
 		public Transform transform { get; private set; }
 
