@@ -108,84 +108,27 @@ public static class Program
 
 	private static void buildScene() 
 	{
-		GameObject config = inactive("CoreConfig");
-		CoreConfig core = config.AddComponent<CoreConfig>();
-		core.gameEnvironment = GameEnvironment.Land;
-		core.players = new[] { selectable("Selection model 0", -4), selectable("Selection model 1", 4) };
-		config.SetActive(true);
+		Scene.BuildConfig(GameEnvironment.Land);
 
-		player = inactive("Player");
-		playerAnim = animation(player, playerClips);
+		player = Scene.BuildInactive("Player");
+		playerAnim = Scene.AddClips(player, playerClips);
 		player.AddComponent<PlayerLegacyAnimation>().anim = playerAnim;
 		GameplayData.Player = player;
 		player.SetActive(true);
 
-		GameObject race = inactive("Race camera");
-		raceCam = race.AddComponent<Camera>();
-		CameraFollow follow = race.AddComponent<CameraFollow>();
-		follow.distToPlayerIni = 9;
-		follow.distToPlayerDefault = 6;
-		follow.distToPlayerSpeedUp = 8;
-		follow.heightToPlayerDefault = 3;
-		follow.heightToPlayerSpeedUpLand = 4;
-		follow.heightToPlayerSpeedUpAir = 5;
-		follow.fovDefault = 60;
-		follow.fovSpeedUpLand = 70;
-		follow.fovSpeedUpAir = 75;
-		follow.rotationDefault = 10;
-		follow.rotationSpeedUp = 14;
-		follow.shakeHitMaxDisplacement = 0.3f;
-		follow.shakeHitSpeed = 0.05f;
-		follow.shakeHitDuration = 0.5f;
-		follow.shakeTurboMaxDisplacement = 0.15f;
-		follow.shakeTurboSpeed = 0.03f;
-		race.SetActive(true);
+		raceCam = Scene.BuildRaceCamera();
+		selectionCam = Scene.BuildSelectionCamera();
 
-		GameObject selection = inactive("Selection camera");
-		selectionCam = selection.AddComponent<Camera>();
-		CameraSelection cameraSelection = selection.AddComponent<CameraSelection>();
-		cameraSelection.iniRotation = new Vector3(25, 180, 0);
-		cameraSelection.iniPosFromPlayerLand = new Vector3(0, 4, 10);
-		cameraSelection.posFromPlayerLand = new Vector3(0, 1.5f, 4);
-		cameraSelection.rotationLand = new Vector3(10, 180, 0);
-		selection.SetActive(true);
-
-		GameObject opponent = inactive("Opponent (Animation)");
-		opponentAnim = animation(opponent, "Run", "Hit");
+		GameObject opponent = Scene.BuildInactive("Opponent (Animation)");
+		opponentAnim = Scene.AddClips(opponent, "Run", "Hit");
 		opponent.AddComponent<OpponentLegacyAnimation>().anim = opponentAnim;
 		opponent.SetActive(true);
 
-		GameObject mecanim = inactive("Opponent (Animator)");
+		GameObject mecanim = Scene.BuildInactive("Opponent (Animator)");
 		opponentAnimator = mecanim.AddComponent<Animator>();
 		opponentAnimator.AddState("run", 0.8f);
 		opponentAnimator.AddState("hit", 0.6f);
 		mecanim.AddComponent<OpponentMecanimAnimation>().anim = opponentAnimator;
 		mecanim.SetActive(true);
-	}
-
-	// As a loaded scene does: components are added and set up before the object becomes active.
-	private static GameObject inactive(string name) 
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		return go;
-	}
-
-	private static PlayerConfig selectable(string name, float x) 
-	{
-		GameObject model = new GameObject(name);
-		model.transform.position = new Vector3(x, 0, 0);
-		return new PlayerConfig { playerSelection = model };
-	}
-
-	private static Animation animation(GameObject go, params string[] clips) 
-	{
-		Animation anim = go.AddComponent<Animation>();
-
-		foreach(string clip in clips) 
-		{
-			anim.AddClip(new AnimationClip { length = 0.8f }, clip);
-		}
-		return anim;
 	}
 }

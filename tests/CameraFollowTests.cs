@@ -8,30 +8,12 @@ public class CameraFollowTests : SceneTest
 
 	private void build(GameEnvironment environment) 
 	{
-		config(environment);
+		keep(Scene.BuildConfig(environment).gameObject);
 		player = inactive("Player");
 		player.SetActive(true);
 		GameplayData.Player = player;
-		GameObject go = inactive("Race camera");
-		cam = go.AddComponent<Camera>();
-		CameraFollow follow = go.AddComponent<CameraFollow>();
-		follow.distToPlayerIni = 9;
-		follow.distToPlayerDefault = 6;
-		follow.distToPlayerSpeedUp = 8;
-		follow.heightToPlayerDefault = 3;
-		follow.heightToPlayerSpeedUpLand = 4;
-		follow.heightToPlayerSpeedUpAir = 5;
-		follow.fovDefault = 60;
-		follow.fovSpeedUpLand = 70;
-		follow.fovSpeedUpAir = 75;
-		follow.rotationDefault = 10;
-		follow.rotationSpeedUp = 14;
-		follow.shakeHitMaxDisplacement = 0.3f;
-		follow.shakeHitSpeed = 0.05f;
-		follow.shakeHitDuration = 0.5f;
-		follow.shakeTurboMaxDisplacement = 0.15f;
-		follow.shakeTurboSpeed = 0.03f;
-		go.SetActive(true);
+		cam = Scene.BuildRaceCamera();
+		keep(cam.gameObject);
 		GameplayData.Playing = true;
 		EventManager.RaiseStartRace(null, new StartRaceEventArgs());
 		PlayerLoop.Step(1);

@@ -8,16 +8,8 @@ public class CameraSelectionTests : SceneTest
 
 	private void build() 
 	{
-		config(GameEnvironment.Land);
-		GameObject go = inactive("Selection camera");
-		go.AddComponent<Camera>();
-		CameraSelection selection = go.AddComponent<CameraSelection>();
-		selection.iniRotation = new Vector3(25, 180, 0);
-		selection.iniPosFromPlayerLand = new Vector3(0, 4, 10);
-		selection.posFromPlayerLand = posFromPlayer;
-		selection.rotationLand = new Vector3(10, 180, 0);
-		go.SetActive(true);
-		cam = go.transform;
+		keep(Scene.BuildConfig(GameEnvironment.Land).gameObject);
+		cam = keep(Scene.BuildSelectionCamera().gameObject).transform;
 	}
 
 	private static void focus(int player) 

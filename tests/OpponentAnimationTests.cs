@@ -11,7 +11,7 @@ public class OpponentAnimationTests : SceneTest
 	private Animation legacy() 
 	{
 		GameObject go = inactive("Opponent");
-		Animation anim = animation(go, "Run", "Hit");
+		Animation anim = Scene.AddClips(go, "Run", "Hit");
 		go.AddComponent<OpponentLegacyAnimation>().anim = anim;
 		go.SetActive(true);
 		return anim;
@@ -24,7 +24,7 @@ public class OpponentAnimationTests : SceneTest
 		Assert.Equal("Run", playing(anim));
 		backHit(true, anim.transform);
 		Assert.Equal("Hit", playing(anim));
-		PlayerLoop.Step(30);
+		PlayerLoop.Step(50);
 		Assert.Equal("Run", playing(anim));
 
 		EventManager.RaisePause(null, System.EventArgs.Empty);
@@ -58,7 +58,7 @@ public class OpponentAnimationTests : SceneTest
 		backHit(true, go.transform);
 		Assert.True(anim.GetBool("hit"));
 		Assert.False(anim.GetBool("run"));
-		PlayerLoop.Step(30);
+		PlayerLoop.Step(50);
 		Assert.True(anim.GetBool("run"));
 		Assert.False(anim.GetBool("hit"));
 

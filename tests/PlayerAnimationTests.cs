@@ -9,7 +9,7 @@ public class PlayerAnimationTests : SceneTest
 	public PlayerAnimationTests() 
 	{
 		GameObject go = inactive("Player");
-		anim = animation(go, "Run", "SlipSteam", "Hit", "Turbo", "TimeOut", "Dead");
+		anim = Scene.AddClips(go, "Run", "SlipSteam", "Hit", "Turbo", "TimeOut", "Dead");
 		go.AddComponent<PlayerLegacyAnimation>().anim = anim;
 		go.SetActive(true);
 		GameplayData.GameplayState = Gameplay.State.Racing;
@@ -31,7 +31,7 @@ public class PlayerAnimationTests : SceneTest
 
 		frontHit(true);
 		Assert.Equal("Hit", playing(anim));
-		PlayerLoop.Step(30);
+		PlayerLoop.Step(50);
 		Assert.Equal("Run", playing(anim));
 
 		EventManager.RaiseEnableTurbo(null, none);
@@ -82,7 +82,7 @@ public class PlayerAnimationTests : SceneTest
 		GameplayData.GameplayState = Gameplay.State.Racing;
 		frontHit(true);
 		GameplayData.GameplayState = Gameplay.State.None;
-		PlayerLoop.Step(30);
+		PlayerLoop.Step(50);
 		EventManager.RaisePlayerHitEnded(null, none);
 		Assert.Equal("Hit", playing(anim));
 

@@ -33,38 +33,13 @@ public abstract class SceneTest : IDisposable
 
 	protected GameObject inactive(string name) 
 	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
+		return keep(Scene.BuildInactive(name));
+	}
+
+	protected GameObject keep(GameObject go) 
+	{
 		built.Add(go);
 		return go;
-	}
-
-	protected CoreConfig config(GameEnvironment environment) 
-	{
-		GameObject go = inactive("CoreConfig");
-		CoreConfig core = go.AddComponent<CoreConfig>();
-		core.gameEnvironment = environment;
-		core.players = new[] { selectable(-4), selectable(4) };
-		go.SetActive(true);
-		return core;
-	}
-
-	private static PlayerConfig selectable(float x) 
-	{
-		GameObject model = new GameObject("Selection model");
-		model.transform.position = new Vector3(x, 0, 0);
-		return new PlayerConfig { playerSelection = model };
-	}
-
-	protected Animation animation(GameObject go, params string[] clips) 
-	{
-		Animation anim = go.AddComponent<Animation>();
-
-		foreach(string clip in clips) 
-		{
-			anim.AddClip(new AnimationClip { length = 0.5f }, clip);
-		}
-		return anim;
 	}
 
 	protected static string playing(Animation anim) 
