@@ -43,7 +43,7 @@ public sealed class CameraSelection : MonoBehaviour {
 	private void Start() 
 	{
 		myTran = transform;
-		myCam = transform.GetComponent<Camera>();
+		myCam = GetComponent<Camera>();
 
 		init();
 		begin();
@@ -102,7 +102,7 @@ public sealed class CameraSelection : MonoBehaviour {
 	private IEnumerator setPosIni() 
 	{
 		yield return 0;
-		myTran.position = target.transform.position + iniPosFromPlayer;
+		myTran.position = target.position + iniPosFromPlayer;
 	}
 
 	private void setRotIni() 
@@ -162,7 +162,7 @@ public sealed class CameraSelection : MonoBehaviour {
 	
 	private void updateIniState() 
 	{
-		if(Vector3.Distance(myTran.position, target.transform.position + posFromPlayer) <= 1) 
+		if(Vector3.Distance(myTran.position, target.position + posFromPlayer) <= 1) 
 		{
 			setSelectingState();
 		}
@@ -213,7 +213,7 @@ public sealed class CameraSelection : MonoBehaviour {
 	
 	private void updatePos() 
 	{
-		myTran.position = Vector3.Lerp(myTran.position, target.transform.position + posFromPlayer + distZoom * myTran.forward, speed * Time.deltaTime);
+		myTran.position = Vector3.Lerp(myTran.position, target.position + posFromPlayer + distZoom * myTran.forward, speed * Time.deltaTime);
 	}
 	
 	private void updateRot() 
